@@ -208,11 +208,11 @@ namespace Lines
 
                     if (lineNumber == 0 && databaseUN.Length == 0)
                     {
-                        msc = new MySqlCommand("insert into Tanks.Users values ('', '', '0', '120255255', '40');", con);
+                        msc = new MySqlCommand("insert into Tanks.Users values ('', '', '0', '120255255', '40', '');", con);
                     }
                     else
                     {
-                        msc = new MySqlCommand("insert into Tanks.Users values ('', '', '" + (int.Parse(txtBox["txtBox" + (lineNumber * 3 - 1)].Text) + 1) + "', '120255255', '40');", con);
+                        msc = new MySqlCommand("insert into Tanks.Users values ('', '', '" + (int.Parse(txtBox["txtBox" + (lineNumber * 3 - 1)].Text) + 1) + "', '120255255', '40', '');", con);
                     }
 
                     msc.ExecuteNonQuery();
@@ -282,7 +282,7 @@ namespace Lines
             Array.Resize(ref databaseUN, 0);
             Array.Resize(ref databasePW, 0);
 
-            string conIP = "server.example";
+            string conIP = Program.serverIP;
             string conUN = "<db-user>";
             string conDBN = "Tanks";
             string conPort = "3306";

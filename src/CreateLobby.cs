@@ -27,7 +27,7 @@ namespace Lines
 
         private void CreateLobby_Load(object sender, EventArgs e)
         {
-            string server = "tanks-server.example";
+            string server = Program.serverIP;
             string uid = "<db-user>";
             string database = "Tanks";
             string port = "3306";
@@ -327,7 +327,7 @@ namespace Lines
                     con.Close();
                     Login.LobbyName = txtLobbyName.Text;
                     
-                    MqttClient MyMqtt = new MqttClient("tanks-server.example");
+                    MqttClient MyMqtt = new MqttClient(Program.serverIP);
                     MyMqtt.Connect(Guid.NewGuid().ToString());
                     MyMqtt.Publish("Tanks/MapRequest", Encoding.UTF8.GetBytes(Login.LobbyName), 2, false);
 

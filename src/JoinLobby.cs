@@ -47,7 +47,7 @@ namespace Lines
             btnRefresh.Text = "Refresh";
             btnRefresh.Font = new Font("Comic Sans MS", Width / 50);
             //builds the connection string for the database
-            string server = "game-server.example";
+            string server = Program.serverIP;
             string user = "YOUR_DB_USER";
             string database = "Tanks";
             string port = "3306";

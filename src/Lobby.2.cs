@@ -26,14 +26,18 @@ namespace Lines
         private static string LobbyTopicRefresh = "Tanks/" + Login.LobbyName + "/Refresh";
         private static string LobbyTopicConnect = "Tanks/" + Login.LobbyName + "/Connect";
         private static string LobbyTopicDisconnect = "Tanks/" + Login.LobbyName + "/Disconnect";
-        MqttClient client = new MqttClient("game-server.example");
+        MqttClient client = new MqttClient(Program.serverIP);
 
         public Lobby() { InitializeComponent(); }
 
         private void Lobby_Load(object sender, EventArgs e)
         {
+            LobbyTopicRefresh = "Tanks/" + Login.LobbyName + "/Refresh";
+            LobbyTopicConnect = "Tanks/" + Login.LobbyName + "/Connect";
+            LobbyTopicDisconnect = "Tanks/" + Login.LobbyName + "/Disconnect";
+
             //used for connecting to the database
-            string server = "game-server.example";
+            string server = Program.serverIP;
             string user = "YOUR_DB_USER";
             string database = "Tanks";
             string port = "3306";
@@ -120,6 +124,34 @@ namespace Lines
             client.Subscribe(new string[] { LobbyTopicConnect, LobbyTopicDisconnect, LobbyTopicRefresh }, new byte[] { uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE });
 
             client.Publish("Tanks/ReturnPlayerList", Encoding.UTF8.GetBytes(Login.LobbyName), uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
+
+            Topics[0] = "assignments/MAC/Tanks/btn/0";
+            Topics[1] = "assignments/MAC/Tanks/prev/0";
+
+            Qos[0] = MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE;
+            Qos[1] = MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE;
+
+            Program.client.Subscribe(Topics, Qos);
+            Program.client.MqttMsgPublishReceived += recieveMessage;
+
+            txtBox.Add("txtBox0", new TextBox());
+            txtBox["txtBox0"].Top = 0;
+            txtBox["txtBox0"].Left = 0;
+            txtBox["txtBox0"].Width = Width / 10 * 8;
+            txtBox["txtBox0"].Font = new Font("Comic Sans MS", 10);
+            txtBox["txtBox0"].ReadOnly = true;
+            Controls.Add(txtBox["txtBox0"]);
+
+            btnGo.Add("btnGo", new Button());
+            btnGo["btnGo"].Top = 0;
+            btnGo["btnGo"].Left = Width / 10 * 8;
+            btnGo["btnGo"].Width = Width / 5;
+            btnGo["btnGo"].Height = txtBox["txtBox0"].Height;
+            btnGo["btnGo"].Font = new Font("Comic Sans MS", 10);
+            btnGo["btnGo"].Name = "0";
+            btnGo["btnGo"].Click += button_click_Go;
+            btnGo["btnGo"].Text = "Go";
+            Controls.Add(btnGo["btnGo"]);
         }
 
         private static void client_MqttMsgPublishReceived(object sender, MqttMsgPublishEventArgs e)
@@ -133,6 +165,12 @@ namespace Lines
 
         private void tmrPlayerListRefresh_Tick(object sender, EventArgs e)
         {
+            if (go) //Go was pressed: start the game for this lobby
+            {
+                go = false;
+                new Projectile_Motion.Main().Show();
+                Hide();
+            }
             if (Refresh)
             {
                 Refresh = false;

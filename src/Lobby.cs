@@ -21,42 +21,6 @@ namespace Lines
         private Dictionary<string, TextBox> txtBox = new Dictionary<string, TextBox>();
         private Dictionary<string, Button> btnGo = new Dictionary<string, Button>();
 
-        public Lobby()
-        {
-            InitializeComponent();
-        }
-
-        private void Lobby_Load(object sender, EventArgs e)
-        {
-            Topics[0] = "assignments/MAC/Tanks/btn/0";
-            Topics[1] = "assignments/MAC/Tanks/prev/0";
-
-            Qos[0] = MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE;
-            Qos[1] = MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE;
-
-            Program.client.Subscribe(Topics, Qos);
-            Program.client.MqttMsgPublishReceived += recieveMessage;
-
-            txtBox.Add("txtBox0", new TextBox());
-            txtBox["txtBox0"].Top = 0;
-            txtBox["txtBox0"].Left = 0;
-            txtBox["txtBox0"].Width = Width / 10 * 8;
-            txtBox["txtBox0"].Font = new Font("Comic Sans MS", 10);
-            txtBox["txtBox0"].ReadOnly = true;
-            Controls.Add(txtBox["txtBox0"]);
-
-            btnGo.Add("btnGo", new Button());
-            btnGo["btnGo"].Top = 0;
-            btnGo["btnGo"].Left = Width / 10 * 8;
-            btnGo["btnGo"].Width = Width / 5;
-            btnGo["btnGo"].Height = txtBox["txtBox0"].Height;
-            btnGo["btnGo"].Font = new Font("Comic Sans MS", 10);
-            btnGo["btnGo"].Name = "0";
-            btnGo["btnGo"].Click += button_click_Go;
-            btnGo["btnGo"].Text = "Go";
-            Controls.Add(btnGo["btnGo"]);
-        }
-
         protected void button_click_Go(object sender, EventArgs e)
         {
             go = !go;
@@ -69,9 +33,7 @@ namespace Lines
             {
                 go = true;
 
-                Program.client.Publish(Topics[0], Encoding.UTF8.GetBytes("bleh"), MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE, false);
-
-                Close();
+                Program.client.Publish("assignments/MAC/Tanks/done/0", Encoding.UTF8.GetBytes("bleh"), MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE, false);
             }
             if (e.Topic == Topics[1])
             {

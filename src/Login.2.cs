@@ -52,6 +52,9 @@ namespace Lines
             txtPassword.Left = (this.Width / 8) * 3;
             txtPassword.Top = (this.Height / 20) * 12;
 
+            txtUsername.Text = Properties.Settings.Default["Username"].ToString();
+            txtPassword.Text = Properties.Settings.Default["Password"].ToString();
+
             //Define Text sizes and postions
 
             btnLogin.Font = new System.Drawing.Font("Comic Sans MS", (this.Width / 40));
@@ -67,7 +70,7 @@ namespace Lines
             btnExit.Top = this.Height - btnExit.Height;
             btnExit.TabStop = false;
 
-            string address = "gamedb.example"; //Build the database connection string
+            string address = Program.serverIP; //Build the database connection string
             string user = "pi";
             string database = "Tanks";
             string port = "3306";

@@ -90,6 +90,7 @@ namespace Lines
             this.Name = "Login";
             this.Text = "Login";
             this.Load += new System.EventHandler(this.Login_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Login_Closed);
             this.ResumeLayout(false);
             this.PerformLayout();
 

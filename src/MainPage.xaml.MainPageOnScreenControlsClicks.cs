@@ -344,10 +344,10 @@ namespace Lines
                         textFromFile = textFromFile + dataArray[i * numOfPlacesInSGF + j] + "|";
                     }
                 }
-                // The checksum is the sum of all five slot scores. Here it is written without the
-                // +1851 that FillSavedGamesTable expects.
+                // The checksum is the sum of all five slot scores plus 1851, as FillSavedGamesTable
+                // checks.
                 score451 += score;
-                textFromFile += score451.ToString();
+                textFromFile += (score451 + 1851).ToString();
                 await fileAccess.WriteTextAsync(savedGamesFile, textFromFile);
             }
             catch

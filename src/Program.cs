@@ -29,7 +29,7 @@ namespace Lines
 
                 result = MessageBox.Show(message, caption, buttons);
 
-                Microsoft.VisualBasic.Interaction.InputBox("Serber IP", caption);
+                serverIP = Microsoft.VisualBasic.Interaction.InputBox("Serber IP", caption);
                 while (true)
                 {
                     try

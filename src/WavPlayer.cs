@@ -14,6 +14,41 @@ namespace Lines
 		byte[] disappiarenceBufferWithLevel;
 		byte[] disappiarenceBuffer;
 
+		/// <summary>
+		/// Makes the buffers: a short tone of the given frequency in Hz and a longer tone falling
+		/// from twice that frequency to half of it, both 16-bit mono little-endian PCM. The level
+		/// (0..100) scales the amplitude; 0 is silence.
+		/// </summary>
+		public WavPlayer(double soundLevel, int frequency)
+		{
+			double level = soundLevel / 100;
+			byteBuffer = MakeTone(frequency, frequency, duration, level);
+			disappiarenceBuffer = MakeTone(frequency * 2, frequency / 2, duration * 60, 1);
+			disappiarenceBufferWithLevel = new byte[disappiarenceBuffer.Length];
+			for (int i = 0; i < disappiarenceBuffer.Length; i += 2)
+			{
+				short sample = (short)(BitConverter.ToInt16(disappiarenceBuffer, i) * level);
+				disappiarenceBufferWithLevel[i] = (byte)sample;
+				disappiarenceBufferWithLevel[i + 1] = (byte)(sample >> 8);
+			}
+		}
+
+		static byte[] MakeTone(double startFrequency, double endFrequency, int milliseconds, double level)
+		{
+			int samples = samplingRate * milliseconds / 1000;
+			byte[] buffer = new byte[samples * 2];
+			double phase = 0;
+			for (int i = 0; i < samples; i++)
+			{
+				double frequency = startFrequency + (endFrequency - startFrequency) * i / samples;
+				phase += 2 * Math.PI * frequency / samplingRate;
+				short sample = (short)(short.MaxValue * level * Math.Sin(phase));
+				buffer[2 * i] = (byte)sample;
+				buffer[2 * i + 1] = (byte)(sample >> 8);
+			}
+			return buffer;
+		}
+
 		public void PlaySound()
 		{
 			var soundPlayer = DependencyService.Get<IPlatformSoundPlayer>();

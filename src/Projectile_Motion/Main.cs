@@ -53,7 +53,7 @@ namespace Projectile_Motion
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            string connectionDetails = "tanks-db.example";
+            string connectionDetails = Program.serverIP;
             string connectionUser = "DB_USER";
             string connectionDB = "Tanks";
             string connectionPort = "3306";

@@ -1,0 +1,25 @@
+// Part of the M2Mqtt stand-in (see MqttClient.cs): the message types Tanks names.
+using System;
+
+namespace uPLibrary.Networking.M2Mqtt.Messages
+{
+    public abstract class MqttMsgBase
+    {
+        public const byte QOS_LEVEL_AT_MOST_ONCE = 0x00;
+        public const byte QOS_LEVEL_AT_LEAST_ONCE = 0x01;
+        public const byte QOS_LEVEL_EXACTLY_ONCE = 0x02;
+    }
+
+    public class MqttMsgPublishEventArgs : EventArgs
+    {
+        public MqttMsgPublishEventArgs(string topic, byte[] message)
+        {
+            Topic = topic;
+            Message = message;
+        }
+
+        public string Topic { get; private set; }
+
+        public byte[] Message { get; private set; }
+    }
+}
