@@ -52,7 +52,7 @@ namespace Lines.Tests
                 Assert.Equal(Color.FromArgb(120, 255, 255).ToArgb(), menu.BackColor.ToArgb());
 
                 string blank = Unique("blank");
-                Answer = text => text.Contains("blank password") ? "Yes" : null;
+                Answer = text => text.Contains("keep your password blank") ? "Yes" : null;
                 var login = Open(new Login());
                 login.Type("txtUsername", blank);
                 login.Type("txtPassword", "");
@@ -78,6 +78,35 @@ namespace Lines.Tests
                 Assert.Equal(name, Login.username);
                 Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), menu.BackColor.ToArgb());
                 Assert.Equal(Color.White, menu.Get<Label>("lblUsername").ForeColor);
+            });
+        }
+
+        [Fact]
+        public void LoginRefusesEmptyOrBadNamesAndWrongPassword_BlankPasswordCanBeDeclined()
+        {
+            string name = Unique("old");
+            AddUser(name, "secret");
+            Run(() =>
+            {
+                var login = Open(new Login());
+                foreach (var attempt in new[] { new[] { "", "x", "Error, invalid username" }, new[] { "a b", "x", "Error, invalid character in username" },
+                    new[] { "a;b", "x", "Error, invalid character in username" }, new[] { name, "se cret", "Error, invalid character in Password" },
+                    new[] { name, "wrong", "Incorrect password" } })
+                {
+                    login.Type("txtUsername", attempt[0]);
+                    login.Type("txtPassword", attempt[1]);
+                    login.Press("btnLogin");
+                    Assert.True(Saw(attempt[2]), attempt[2]);
+                }
+                Assert.Equal("", login.Get<TextBox>("txtPassword").Text);
+
+                string blank = Unique("blank");
+                Answer = text => text.Contains("keep your password blank") ? "No" : null;
+                login.Type("txtUsername", blank);
+                login.Press("btnLogin");
+                Assert.Null(Row("select * from Tanks.Users where username = @0;", blank));
+                Assert.True(login.Visible);
+                Assert.False(Application.OpenForms.OfType<Menu>().Any());
             });
         }
 
