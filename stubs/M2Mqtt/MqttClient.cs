@@ -190,7 +190,14 @@ namespace uPLibrary.Networking.M2Mqtt
                     string topic = Encoding.UTF8.GetString(body, 2, topicLength);
                     byte[] message = new byte[body.Length - 2 - topicLength];
                     Array.Copy(body, 2 + topicLength, message, 0, message.Length);
-                    MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(topic, message));
+                    try
+                    {
+                        MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(topic, message));
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine("MQTT: a handler of " + topic + " failed: " + e.Message);
+                    }
                 }
             }
             catch (Exception)
