@@ -24,13 +24,7 @@ namespace Lines
 			double level = soundLevel / 100;
 			byteBuffer = MakeTone(frequency, frequency, duration, level);
 			disappiarenceBuffer = MakeTone(frequency * 2, frequency / 2, duration * 60, 1);
-			disappiarenceBufferWithLevel = new byte[disappiarenceBuffer.Length];
-			for (int i = 0; i < disappiarenceBuffer.Length; i += 2)
-			{
-				short sample = (short)(BitConverter.ToInt16(disappiarenceBuffer, i) * level);
-				disappiarenceBufferWithLevel[i] = (byte)sample;
-				disappiarenceBufferWithLevel[i + 1] = (byte)(sample >> 8);
-			}
+			disappiarenceBufferWithLevel = MakeTone(frequency * 2, frequency / 2, duration * 60, level);
 		}
 
 		static byte[] MakeTone(double startFrequency, double endFrequency, int milliseconds, double level)

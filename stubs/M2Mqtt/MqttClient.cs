@@ -72,9 +72,7 @@ namespace uPLibrary.Networking.M2Mqtt
         public ushort Subscribe(string[] topics, byte[] qosLevels)
         {
             var body = new List<byte>();
-            ushort id = NextId();
-            body.Add((byte)(id >> 8));
-            body.Add((byte)(id & 0xFF));
+            ushort id = AddPacketId(body);
             foreach (string topic in topics)
             {
                 AddString(body, topic);
@@ -87,9 +85,7 @@ namespace uPLibrary.Networking.M2Mqtt
         public ushort Unsubscribe(string[] topics)
         {
             var body = new List<byte>();
-            ushort id = NextId();
-            body.Add((byte)(id >> 8));
-            body.Add((byte)(id & 0xFF));
+            ushort id = AddPacketId(body);
             foreach (string topic in topics)
             {
                 AddString(body, topic);
@@ -107,13 +103,17 @@ namespace uPLibrary.Networking.M2Mqtt
             return 0;
         }
 
-        ushort NextId()
+        ushort AddPacketId(List<byte> body)
         {
+            ushort id;
             lock (sendLock)
             {
                 packetId = (ushort)(packetId % 65535 + 1);
-                return packetId;
+                id = packetId;
             }
+            body.Add((byte)(id >> 8));
+            body.Add((byte)(id & 0xFF));
+            return id;
         }
 
         static void AddString(List<byte> body, string text)
