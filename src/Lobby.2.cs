@@ -168,6 +168,7 @@ namespace Lines
             if (go) //Go was pressed: start the game for this lobby
             {
                 go = false;
+                tmrPlayerListRefresh.Stop(); //the hidden lobby leaves the player list to the next lobby
                 new Projectile_Motion.Main().Show();
                 Hide();
             }

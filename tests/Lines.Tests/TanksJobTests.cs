@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using MySql.Data.MySqlClient;
 using Xunit;
 using static Lines.Tests.TanksUi;
 
@@ -13,8 +14,24 @@ namespace Lines.Tests
     /// The Tanks jobs, through the real screens.
     /// </summary>
     [Collection("Tanks")]
-    public class TanksJobTests
+    public class TanksJobTests : IDisposable
     {
+        // The accounts and lobbies as they were before the test, put back after it, so the
+        // program's database keeps none of the test's rows.
+        readonly MySqlConnection kept = new MySqlConnection(ConStr);
+
+        public TanksJobTests()
+        {
+            kept.Open();
+            new MySqlCommand("create temporary table KeptUsers as select * from Tanks.Users; create temporary table KeptServers as select * from Tanks.Servers;", kept).ExecuteNonQuery();
+        }
+
+        public void Dispose()
+        {
+            new MySqlCommand("delete from Tanks.Users; insert into Tanks.Users select * from KeptUsers; delete from Tanks.Servers; insert into Tanks.Servers select * from KeptServers; drop temporary table KeptUsers, KeptServers;", kept).ExecuteNonQuery();
+            kept.Dispose();
+        }
+
         [Fact]
         public void T1_StartAsksServerAddressConnectsAndOpensLogin()
         {
@@ -405,8 +422,8 @@ namespace Lines.Tests
         {
             Run(() =>
             {
-                string lobby = Unique("room");
-                Lobby room = EnterLobby(Unique("pl"), lobby, "0");
+                string user = Unique("pl"), lobby = Unique("room");
+                Lobby room = EnterLobby(user, lobby, "0");
                 Exec("update Tanks.Servers set MapCode = @0, CurrentWindSpeed = '0', Gravity = '50' where ServerName = @1;", "1 " + string.Join(" ", Enumerable.Repeat("80", 198)), lobby);
                 room.Controls.OfType<Button>().First(b => b.Text == "Go").PerformClick();
                 var game = Screen<Projectile_Motion.Main>();
@@ -431,8 +448,12 @@ namespace Lines.Tests
 
                 Answer = text => "Yes";
                 game.Close();
-                Screen<Menu>();
+                Screen<Menu>().Press("btnCreate");
                 Assert.Null(Row("select * from Tanks.Servers where ServerName = @0;", lobby));
+
+                Screen<CreateLobby>().Press("btnCreate");
+                Lobby next = Screen<Lobby>();
+                WaitFor(() => next.Get<TextBox>("User1").Text == user);
             });
         }
     }
