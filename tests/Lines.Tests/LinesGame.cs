@@ -94,9 +94,17 @@ namespace Lines.Tests
             return System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : null;
         }
 
+        /// <summary>
+        /// Taps the view, which must be shown, with every parent, as a player can tap only that.
+        /// </summary>
         public void Tap(View view)
         {
-            Do(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view));
+            Do(() =>
+            {
+                for (Element shown = view; shown != null; shown = shown.Parent)
+                    Assert.True(!(shown is VisualElement) || ((VisualElement)shown).IsVisible, (view.StyleId ?? view.GetType().Name) + " is not shown");
+                view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view);
+            });
         }
 
         public void Tap(string name)
@@ -126,10 +134,11 @@ namespace Lines.Tests
         }
 
         /// <summary>
-        /// Opens the menu and taps one of its images, as the player does.
+        /// Opens the menu, once it has closed, and taps one of its images, as the player does.
         /// </summary>
         public void Menu(string image)
         {
+            WaitFor(() => !On(() => Named<View>("menuGrid").IsVisible));
             Tap("humburgerImage");
             WaitFor(() => Field<bool>("isMenuOpened"));
             Tap(image);

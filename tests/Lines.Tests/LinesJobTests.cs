@@ -128,6 +128,10 @@ namespace Lines.Tests
                 LinesGame.WaitFor(() => game.On(() => game.Named<View>("recordsGrid").IsVisible));
                 Assert.StartsWith("Ann|800|", game.File("BRT1"));
                 Assert.Contains("|Professional|746|", game.File("BRT1"));
+
+                game.Menu("menuNewGameImage");
+                Assert.Equal(3, game.Balls);
+                Assert.Equal(0, game.Score);
             }
             using (var next = new LinesGame(folder))
             {
@@ -316,16 +320,15 @@ namespace Lines.Tests
                 Assert.Equal(0, ads.Shown);
                 Assert.Equal("5", game.File("NOG2"));
 
+                game.Menu("menuNewGameImage");
+                int shown = ads.Shown;
                 MoveToGameOver(game, 5);
-                LinesGame.WaitFor(() => ads.Shown == 1);
+                LinesGame.WaitFor(() => ads.Shown == shown + 1);
                 Assert.Equal("6", game.File("NOG2"));
 
-                for (int i = 0; i < 6 && ads.Shown == 1; i++)
-                {
+                for (int i = 0; i < 6 && ads.Shown == shown + 1; i++)
                     game.Menu("menuNewGameImage");
-                    LinesGame.WaitFor(() => !game.Field<bool>("isMenuOpened"));
-                }
-                Assert.True(ads.Shown > 1);
+                Assert.True(ads.Shown > shown + 1);
             }
         }
     }
