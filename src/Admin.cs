@@ -323,7 +323,7 @@ namespace Lines
                 con.Close();
             }
 
-            for (int i = 0; i < databaseUN.Length * 3; i += 3)
+            for (int i = 0; i < Math.Min(databaseUN.Length, lines) * 3; i += 3) //only as many accounts as there are rows
             {
                 txtBox["txtBox" + i].Text = databaseUN[i / 3];
                 txtBox["txtBox" + (i + 1)].Text = databasePW[i / 3];
@@ -371,7 +371,7 @@ namespace Lines
             Array.Resize(ref databaseIDChangeUN, 0);
             Array.Resize(ref databaseIDChangePW, 0);
 
-            for (int i = 0; i < databaseUN.Length * 3; i += 3)
+            for (int i = 0; i < Math.Min(databaseUN.Length, lines) * 3; i += 3) //only as many accounts as there are rows
             {
                 if (txtBox["txtBox" + i].Text != databaseUN[i / 3])
                 {

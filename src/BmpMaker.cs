@@ -74,10 +74,9 @@ namespace Lines
 
 		public ImageSource Generate()
 		{
-			// Every call to the factory returns the same stream, which is left at its end after
-			// being read once.
-			var memoryStream = new MemoryStream(buffer);
-			return ImageSource.FromStream(() => memoryStream);
+			// Every call to the factory returns a new stream over the bitmap, so the image can be
+			// read again.
+			return ImageSource.FromStream(() => new MemoryStream(buffer));
 		}
 
 		public ImageSource MakeVerticalGradient(Xamarin.Forms.Color topColor, Xamarin.Forms.Color buttomColor)

@@ -317,7 +317,7 @@ namespace Lines
                     string stm = "insert into Tanks.Servers values (@serverName, @password, '', @maps, @players, @windSpeed, @gravity, '', '0');";
                     MySqlCommand cmd = new MySqlCommand(stm, con);
                     cmd.Parameters.AddWithValue("@serverName", txtLobbyName.Text);
-                    cmd.Parameters.AddWithValue("@password", txtLobbyPswd.Text);
+                    cmd.Parameters.AddWithValue("@password", PasswordChecked ? txtLobbyPswd.Text : ""); //no password unless it is ticked
                     cmd.Parameters.AddWithValue("@maps", maps);
                     cmd.Parameters.AddWithValue("@players", ScrPlayers.Value.ToString());
                     cmd.Parameters.AddWithValue("@windSpeed", ScrWindSpeed.Value.ToString());
@@ -330,6 +330,7 @@ namespace Lines
                     MqttClient MyMqtt = new MqttClient(Program.serverIP);
                     MyMqtt.Connect(Guid.NewGuid().ToString());
                     MyMqtt.Publish("Tanks/MapRequest", Encoding.UTF8.GetBytes(Login.LobbyName), 2, false);
+                    MyMqtt.Disconnect();
 
                     Lobby L = new Lobby();
                     L.Show();

@@ -66,7 +66,8 @@ namespace Lines
 						}
 					}
 					// Each successful direction appends a new branch that copies the parent's
-					// visited set plus the new cell.
+					// visited set plus the new cell. A cell that a branch has reached is closed to
+					// the others, so there are no more branches than cells.
 					if (right)
 					{
 						membershipTableArray[currentNumberOfCellsInPack] = new bool[81];
@@ -77,6 +78,7 @@ namespace Lines
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
 						}
 						membershipTableArray[currentNumberOfCellsInPack - 1][packOfCells[i] + 1] = true;
+						workArr[packOfCells[i] + 1] = true; // the first branch to reach a cell keeps it
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] + 1);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
@@ -112,6 +114,7 @@ namespace Lines
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
 						}
 						membershipTableArray[currentNumberOfCellsInPack - 1][packOfCells[i] - 1] = true;
+						workArr[packOfCells[i] - 1] = true; // the first branch to reach a cell keeps it
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] - 1);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
@@ -147,6 +150,7 @@ namespace Lines
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
 						}
 						membershipTableArray[currentNumberOfCellsInPack - 1][packOfCells[i] - 9] = true;
+						workArr[packOfCells[i] - 9] = true; // the first branch to reach a cell keeps it
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] - 9);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
@@ -182,6 +186,7 @@ namespace Lines
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
 						}
 						membershipTableArray[currentNumberOfCellsInPack - 1][packOfCells[i] + 9] = true;
+						workArr[packOfCells[i] + 9] = true; // the first branch to reach a cell keeps it
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] + 9);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{

@@ -149,6 +149,18 @@ namespace Lines
             //selects all the lobbies
             string query = "select * from Tanks.Servers;";
             int i = 0; //counts the lobbies that were read
+            //starts the lists and the rows again, so no lobby of an earlier read is left over
+            Array.Resize(ref ServerNames, 0);
+            Array.Resize(ref ServerPasswords, 0);
+            Array.Resize(ref ServerMaxPlayers, 0);
+            Array.Resize(ref ServerCurrentPlayers, 0);
+            for (int k = 3; k < lines * 3; k = k + 3)
+            {
+                txtBox["txtBox" + k].Text = "";
+                txtBox["txtBox" + (k + 1)].Text = "";
+                txtBox["txtBox" + (k + 2)].Text = "";
+                btnJoin["btnJoin" + k].Enabled = false;
+            }
             //connects to the database and starts the query
             using (MySqlConnection conn = new MySqlConnection(conStr))
             {
@@ -172,8 +184,8 @@ namespace Lines
                 dR.Close();
                 conn.Close();
             }
-            //goes thourgh all the fields of each lobby to put the values of the lobby in
-            for (int k = 3; k <= i * 3; k = k + 3)
+            //goes thourgh all the fields of each lobby that has a row to put the values of the lobby in
+            for (int k = 3; k <= Math.Min(i, lines - 1) * 3; k = k + 3)
             {
                 txtBox["txtBox" + (k + 1)].Text = ServerNames[k / 3 - 1];
                 txtBox["txtBox" + (k + 2)].Text = ServerCurrentPlayers[k / 3 - 1] + " / " + ServerMaxPlayers[k / 3 - 1];
@@ -209,6 +221,10 @@ namespace Lines
             bool okCheck = true; //determines if the password was correct
 
             int iClicked = int.Parse((sender as System.Windows.Forms.Button).Name) / 3; //gets the line we are clicking
+            if (iClicked > ServerNames.Length) //the lobby of this line has gone since the list was read
+            {
+                return;
+            }
             if (ServerPasswords[iClicked - 1] != "") //if the password is nothing dont ask for a password otherwise ask for one
             {
                 string password = Interaction.InputBox("Please Enter The Password", "Passworded Lobby", "");

@@ -80,9 +80,9 @@ namespace Lines
 
                 players++;
 
-                query = "update Tanks.Servers set CurrentPlayers = @players where serverName = @lobby;";
+                //the count is raised in the database itself, so players joining at once are all counted
+                query = "update Tanks.Servers set CurrentPlayers = CurrentPlayers + 1 where serverName = @lobby;";
                 command = new MySqlCommand(query, conn);
-                command.Parameters.AddWithValue("@players", players.ToString());
                 command.Parameters.AddWithValue("@lobby", Login.LobbyName);
                 conn.Open();
                 command.ExecuteNonQuery();
@@ -133,6 +133,7 @@ namespace Lines
 
             Program.client.Subscribe(Topics, Qos);
             Program.client.MqttMsgPublishReceived += recieveMessage;
+            Disposed += delegate { Program.client.MqttMsgPublishReceived -= recieveMessage; }; //a closed lobby takes no more messages
 
             txtBox.Add("txtBox0", new TextBox());
             txtBox["txtBox0"].Top = 0;
@@ -158,8 +159,8 @@ namespace Lines
         {
             if (e.Topic == LobbyTopicRefresh)
             {
-                Refresh = true;
                 playerList = (Encoding.UTF8.GetString(e.Message).Split());
+                Refresh = true; //set once the list is in place
             }
         }
 
@@ -315,10 +316,9 @@ namespace Lines
                 conn.Close();
 
                 players--; //less one due to you leaving
-                //changes how many players are in the lobby to the current number
-                query = "update Tanks.Servers set CurrentPlayers = @players where serverName = @lobby;";
+                //lowers the number of players in the lobby in the database itself, so players leaving at once are all counted
+                query = "update Tanks.Servers set CurrentPlayers = CurrentPlayers - 1 where serverName = @lobby;";
                 command = new MySqlCommand(query, conn);
-                command.Parameters.AddWithValue("@players", players.ToString());
                 command.Parameters.AddWithValue("@lobby", Login.LobbyName);
                 conn.Open();
                 command.ExecuteNonQuery();
@@ -340,6 +340,7 @@ namespace Lines
                 conn.Close();
             }
             client.Unsubscribe(new string[] { LobbyTopicConnect, LobbyTopicDisconnect });
+            client.Disconnect(); //the lobby's own connection ends with the lobby
             Login.LobbyName = "";
             Menu mainMenu = new Menu();
             mainMenu.Show();

@@ -39,19 +39,11 @@ namespace Lines
             {
                 color = Encoding.UTF8.GetString(e.Message);
 
-                object sh = new object();
-                while (true)
+                //the colour is nine digits, red green blue, and the form is changed on its own thread
+                BeginInvoke((MethodInvoker)delegate
                 {
-                    lock (sh)
-                    {
-                        BackColor = Color.FromArgb(int.Parse(color));
-                        if (BackColor == Color.FromArgb(int.Parse(color)))
-                        {
-                            BackColor = Color.FromArgb(int.Parse(color));
-                            break;
-                        }
-                    }
-                }
+                    BackColor = Color.FromArgb(int.Parse(color.Substring(0, 3)), int.Parse(color.Substring(3, 3)), int.Parse(color.Substring(6, 3)));
+                });
             }
         }
     }

@@ -151,13 +151,13 @@ namespace Lines
 
                     reader.Close();
 
-                    reader = cmdUsers.ExecuteReader(); //this command is to count how many users are in the database, used for creating new users
+                    reader = cmdUsers.ExecuteReader(); //this command finds the highest user ID in the database, used for creating new users
 
                     while (reader.Read())
                     {
                         if (reader.HasRows)
                         {
-                            status2 = int.Parse(reader["UserID"].ToString()); //User count
+                            status2 = Math.Max(status2, int.Parse(reader["UserID"].ToString())); //Highest user ID
 
                         }
                     }
@@ -358,8 +358,8 @@ namespace Lines
         private void tmrGeneral_Tick(object sender, EventArgs e)
         { //The timer checks and executes code every 1000th of a second, this is faster than most humans can click on something.
 
-            cursorX = Cursor.Position.X; //The x position of the mouse
-            cursorY = Cursor.Position.Y; //The y position of the mouse
+            cursorX = PointToClient(Cursor.Position).X; //The x position of the mouse on this form
+            cursorY = PointToClient(Cursor.Position).Y; //The y position of the mouse on this form
 
             if (cursorX > btnLogin.Left //If the mouse is colliding with the button
             && cursorX < btnLogin.Left + btnLogin.Width

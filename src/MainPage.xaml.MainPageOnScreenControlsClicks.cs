@@ -154,6 +154,8 @@ namespace Lines
 
                 if (!isCorrectData)
                 {
+                    // The damaged content is replaced by an all-zero file with its checksum.
+                    textFromFile = "";
                     for (int i = 0; i < 5; i++)
                     {
                         for (int j = 0; j < numOfPlacesInSGF; j++)
@@ -171,7 +173,7 @@ namespace Lines
             bool fileStatus = await fileAccess.ExistsAsync(savedGamesFile);
 
             // With no file there is nothing to load; the user is told and an all-zero file is
-            // created.
+            // created with its checksum.
             if (!fileStatus)
             {
                 DisplayAlert(AppResources.LoadDialogueTitle, AppResources.LoadDialogueMessage, "OK");
@@ -185,6 +187,7 @@ namespace Lines
                     }
                 }
 
+                textFromFile += 1851;
                 await fileAccess.WriteTextAsync(savedGamesFile, textFromFile);
             }
             else

@@ -598,8 +598,8 @@ namespace Lines
                                 {
                                     break;
                                 }
-                                ellipseContainerArray[ballNumber].Margin = new Thickness(0, (i / 10 - 1) * animationDistanse / 1.6, 0,
-                                    (1 - i / 10) * animationDistanse / 1.6);
+                                ellipseContainerArray[ballNumber].Margin = new Thickness(0, (i / 10.0 - 1) * animationDistanse / 1.6, 0,
+                                    (1 - i / 10.0) * animationDistanse / 1.6);
                             }
                         }
 
@@ -626,8 +626,8 @@ namespace Lines
                                 {
                                     break;
                                 }
-                                ellipseContainerArray[ballNumber].Margin = new Thickness(0, (1 - i / 10) * animationDistanse / 1.6, 0,
-                                    (i / 10 - 1) * animationDistanse / 1.6);
+                                ellipseContainerArray[ballNumber].Margin = new Thickness(0, (1 - i / 10.0) * animationDistanse / 1.6, 0,
+                                    (i / 10.0 - 1) * animationDistanse / 1.6);
                             }
                         }
                     }
@@ -650,6 +650,7 @@ namespace Lines
             }
             else
             {
+                isBallAnimating[ballNumber] = true;
                 while (animate[ballNumber])
                 {
                     // The bounce sound is muted while a line is vanishing or the app is asleep.
@@ -666,6 +667,7 @@ namespace Lines
                         await ellipseContainerArray[ballNumber].TranslateTo(0, 0, 120);
                     }
                 }
+                isBallAnimating[ballNumber] = false;
             }
         }
 
@@ -1135,6 +1137,12 @@ namespace Lines
                     numberOfDeletedBalls++;
                     ballsToBeDeleted[i] = false;
                 }
+            }
+
+            // An earlier call that was still waiting has removed and counted these balls.
+            if (numberOfDeletedBalls == 0)
+            {
+                return;
             }
 
             // Points are 5 → 10, 6 → 12, 7 → 18, 8 → 24, 9 → 42, and from 10 balls on 60 + 18 × (n

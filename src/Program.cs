@@ -16,6 +16,8 @@ namespace Lines
         [STAThread]
         static void Main()
         {
+            Application.EnableVisualStyles(); //before the first window, as Windows Forms requires
+            Application.SetCompatibleTextRenderingDefault(false);
             do
             {
                 string message;
@@ -38,14 +40,16 @@ namespace Lines
                         client.Connect(Guid.NewGuid().ToString());
                         break;
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        serverIP = Microsoft.VisualBasic.Interaction.InputBox("Please enter Server IP.", caption);
+                        serverIP = Microsoft.VisualBasic.Interaction.InputBox("Please enter Server IP.\n" + ex.Message, caption);
+                        if (serverIP == "") //Cancel quits
+                        {
+                            return;
+                        }
                     }
                 }
 
-                Application.EnableVisualStyles();
-                Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new Login());
             } while (Login.HardClose);
         }

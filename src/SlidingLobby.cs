@@ -40,6 +40,7 @@ namespace Lines
 
             Program.client.Subscribe(Topics, Qos);
             Program.client.MqttMsgPublishReceived += recieveMessage;
+            Disposed += delegate { Program.client.MqttMsgPublishReceived -= recieveMessage; }; //a closed lobby takes no more messages
 
             txtBox.Add("txtBox0", new TextBox());
             txtBox["txtBox0"].Top = Height / 20;
@@ -79,14 +80,18 @@ namespace Lines
 
                     Program.client.Publish(Topics[3], Encoding.UTF8.GetBytes("bleh"), MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE, false);
 
-                    Close();
+                    BeginInvoke((MethodInvoker)Close); //the form is closed on its own thread
                 }
             }
             if (e.Topic == Topics[2])
             {
-                txtBox["txtBox0"].Text = Encoding.UTF8.GetString(e.Message);
-                color = Encoding.UTF8.GetString(e.Message);
-                BackColor = Color.FromArgb(int.Parse(color));
+                //the colour is nine digits, red green blue, and the form is changed on its own thread
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    txtBox["txtBox0"].Text = Encoding.UTF8.GetString(e.Message);
+                    color = Encoding.UTF8.GetString(e.Message);
+                    BackColor = Color.FromArgb(int.Parse(color.Substring(0, 3)), int.Parse(color.Substring(3, 3)), int.Parse(color.Substring(6, 3)));
+                });
             }
         }
     }

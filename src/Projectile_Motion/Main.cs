@@ -246,8 +246,8 @@ namespace Projectile_Motion
             // time grows. For example, with VIntVel 10, gravity -0.5 and time 2, Sy = 20 - 1 = 19.
             Sy = int.Parse((Math.Round((VIntVel * time) + (0.5 * gravity * (time * time)), 0)).ToString());
             // Sx and Sy are offsets from the launch point, not per-tick steps, so the bounds test
-            // adds them to CurrentPosX. Column 199 is the last valid index.
-            if (CurrentPosX + Sx > 199 || CurrentPosX + Sx < 0)
+            // adds them to CurrentPosX. Column 199 and row 99 are the last valid indexes.
+            if (CurrentPosX + Sx > 199 || CurrentPosX + Sx < 0 || -Sy + CurrentPosY > 99)
             {
                 General.Stop();
                 time = 0;
@@ -348,14 +348,13 @@ namespace Projectile_Motion
 
                         reader.Close();
                         connection.Close();
-                        // The count is read, decremented in memory, then written back, so two
-                        // players leaving at the same moment can both write the same value.
                         players -= 1;
 
-                        string UpdateQuery = "update Tanks.Servers set CurrentPlayers = @players where serverName = @serverName;";
+                        // The count is lowered in the database itself, so players leaving at the
+                        // same moment are all counted.
+                        string UpdateQuery = "update Tanks.Servers set CurrentPlayers = CurrentPlayers - 1 where serverName = @serverName;";
 
                         MySqlCommand command = new MySqlCommand(UpdateQuery, connection);
-                        command.Parameters.AddWithValue("@players", players.ToString());
                         command.Parameters.AddWithValue("@serverName", Login.LobbyName);
 
                         connection.Open();

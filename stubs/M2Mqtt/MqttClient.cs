@@ -94,6 +94,13 @@ namespace uPLibrary.Networking.M2Mqtt
             return id;
         }
 
+        public void Disconnect()
+        {
+            pingTimer.Dispose();
+            Send(0xE0, new List<byte>());
+            tcp.Close();
+        }
+
         public ushort Publish(string topic, byte[] message, byte qosLevel, bool retain)
         {
             var body = new List<byte>();

@@ -234,6 +234,14 @@ namespace Lines.Tests
                 game.Menu("menuLoadImage");
                 LinesGame.WaitFor(() => game.On(() => game.Named<View>("loadGameGrid").IsVisible));
                 Assert.Equal(saved, game.File("SGF001"));
+
+                // a damaged file is replaced by an empty one with its checksum
+                game.Click(ButtonIn(game, "loadGameGrid", "Cancel"));
+                fields[91] = "13";
+                File.WriteAllText(Path.Combine(game.Folder, "SGF001"), string.Join("|", fields));
+                game.Menu("menuLoadImage");
+                string empty = string.Concat(Enumerable.Repeat("0|", 460)) + "1851";
+                LinesGame.WaitFor(() => game.File("SGF001") == empty);
             }
         }
 

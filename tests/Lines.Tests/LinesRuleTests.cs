@@ -36,6 +36,11 @@ namespace Lines.Tests
                     n => n == 0 || (n >= 0 && n < 81 && path[n])));
 
             Assert.DoesNotContain(true, FindPath(0, 40, 1, 9));
+
+            // a long way round: a wall down column 4 from row 0 to row 7, from 0 to 8 through row 8
+            bool[] around = FindPath(0, 8, Enumerable.Range(0, 8).Select(row => row * 9 + 4).ToArray());
+            Assert.True(around[8]);
+            Assert.Equal(24, around.Count(c => c));
         }
 
         static int ScoreFor(LinesGame game, params int[] cells)
@@ -64,6 +69,33 @@ namespace Lines.Tests
                 Assert.Equal(42, ScoreFor(game, 36, 37, 38, 39, 40, 41, 42, 43, 44));
                 // a row and a column through one ball: 9 balls
                 Assert.Equal(42, ScoreFor(game, 0, 1, 2, 3, 4, 9, 18, 27, 36));
+            }
+        }
+
+        [Fact]
+        public void ALineFoundAgainWhileItVanishesScoresOnce()
+        {
+            using (var game = new LinesGame())
+            {
+                game.SetBoard(new[] { 0, 1, 2, 3, 4 }.ToDictionary(i => i, i => (byte)3));
+                int before = game.Score;
+                MethodInfo find = typeof(MainPage).GetMethod("FindBallsToBeDeleted", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int i = 0; i < 2; i++)
+                    Assert.True(game.On(() => (bool)find.Invoke(game.Page, new object[] { game.Field<byte[]>("cellsArray") })));
+                LinesGame.WaitFor(() => game.Balls == 0 && !game.Field<bool>("isLineAnimating"));
+                Assert.Equal(10, game.Score - before);
+            }
+        }
+
+        [Fact]
+        public void TheBackgroundImageCanBeReadAgain()
+        {
+            using (var game = new LinesGame())
+            {
+                var source = (Xamarin.Forms.StreamImageSource)game.On(() => game.Named<Xamarin.Forms.Image>("backgroundImage").Source);
+                for (int i = 0; i < 2; i++)
+                    using (var stream = source.Stream(System.Threading.CancellationToken.None).Result)
+                        Assert.Equal(54 + 4 * 255, new System.IO.BinaryReader(stream).ReadBytes(2000).Length);
             }
         }
 

@@ -176,6 +176,13 @@ namespace Lines.Tests
                 Assert.Null(Row("select * from Tanks.Users where UserID = '1';"));
                 Assert.Equal("bb", boxes["txtBox1"].Text);
 
+                // more accounts than rows: the rows that fit are listed
+                for (int i = 1; i <= 200; i++)
+                    AddUser("user" + i, "pw");
+                admin.Press("btnApply");
+                Assert.Equal("bb", boxes["txtBox1"].Text);
+                Assert.Equal("202", Row("select count(*) from Tanks.Users;")[0]);
+
                 admin.Press("btnLogOut");
                 Screen<Login>();
             });
@@ -341,6 +348,25 @@ namespace Lines.Tests
             });
         }
 
+        [Fact]
+        public void JoinLobbyListsAsManyLobbiesAsItHasRows_RefreshClearsGoneOnes()
+        {
+            Exec("delete from Tanks.Servers;");
+            for (int i = 1; i <= 200; i++)
+                Exec("insert into Tanks.Servers values (@0, '', '', '1111', '8', '0', '50', '', '1');", "many" + i);
+            Run(() =>
+            {
+                LogInNew(Unique("join")).Press("btnJoin");
+                JoinLobby join = Screen<JoinLobby>();
+                Assert.Contains(join.Controls.OfType<TextBox>(), t => t.Text == "many1");
+
+                Exec("delete from Tanks.Servers where ServerName <> 'many1';");
+                join.Press("btnRefresh");
+                Assert.Equal(new[] { "many1" }, join.Controls.OfType<TextBox>().Where(t => t.Text.StartsWith("many")).Select(t => t.Text));
+                Assert.Equal(1, join.Controls.OfType<Button>().Count(b => b.Text == "Join" && b.Enabled));
+            });
+        }
+
         static Lobby EnterLobby(string user, string lobby, string players)
         {
             Exec("insert into Tanks.Servers values (@0, '', '', '1111', '8', '30', '50', '', @1);", lobby, players);
@@ -406,7 +432,7 @@ namespace Lines.Tests
                 listener.Connect(Guid.NewGuid().ToString());
                 listener.Subscribe(new[] { "assignments/MAC/Tanks/done/0", "assignments/MAC/Tanks/btn/0" }, new byte[] { 0, 0 });
 
-                listener.Publish("assignments/MAC/Tanks/prev/0", System.Text.Encoding.UTF8.GetBytes(Color.Olive.ToArgb().ToString()), 0, false);
+                listener.Publish("assignments/MAC/Tanks/prev/0", System.Text.Encoding.UTF8.GetBytes("128128000"), 0, false);
                 WaitFor(() => room.BackColor.ToArgb() == Color.Olive.ToArgb());
 
                 Exec("update Tanks.Servers set MapCode = @0, CurrentWindSpeed = '0' where ServerName = @1;", "2 " + string.Join(" ", Enumerable.Repeat("60", 198)), lobby);
@@ -454,6 +480,24 @@ namespace Lines.Tests
                 Screen<CreateLobby>().Press("btnCreate");
                 Lobby next = Screen<Lobby>();
                 WaitFor(() => next.Get<TextBox>("User1").Text == user);
+            });
+        }
+
+        [Fact]
+        public void AShellFallingPastTheLastRowStops()
+        {
+            Run(() =>
+            {
+                string lobby = Unique("room");
+                Lobby room = EnterLobby(Unique("pl"), lobby, "0");
+                Exec("update Tanks.Servers set MapCode = @0, CurrentWindSpeed = '0', Gravity = '50' where ServerName = @1;", "1 " + string.Join(" ", Enumerable.Repeat("97", 198)), lobby);
+                room.Controls.OfType<Button>().First(b => b.Text == "Go").PerformClick();
+                var game = Screen<Projectile_Motion.Main>();
+                game.Get<HScrollBar>("hScrAngle").Value = 80;
+                game.Get<HScrollBar>("hScrIntVel").Value = 30;
+                game.Press("btnFire");
+                var timer = (System.Windows.Forms.Timer)typeof(Projectile_Motion.Main).GetField("General", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+                WaitFor(() => !timer.Enabled, 60);
             });
         }
     }
