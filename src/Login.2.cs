@@ -358,8 +358,9 @@ namespace Lines
         private void tmrGeneral_Tick(object sender, EventArgs e)
         { //The timer checks and executes code every 1000th of a second, this is faster than most humans can click on something.
 
-            cursorX = PointToClient(Cursor.Position).X; //The x position of the mouse on this form
-            cursorY = PointToClient(Cursor.Position).Y; //The y position of the mouse on this form
+            Point cursor = PointToClient(Cursor.Position); //The mouse on this form
+            cursorX = cursor.X; //The x position of the mouse
+            cursorY = cursor.Y; //The y position of the mouse
 
             if (cursorX > btnLogin.Left //If the mouse is colliding with the button
             && cursorX < btnLogin.Left + btnLogin.Width
