@@ -44,7 +44,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L1_StartShowsBoardNextColoursBestScoreAndDefaultSound()
+        public void StartShowsBoardNextColoursBestScoreAndDefaultSound()
         {
             using (var game = new LinesGame())
             {
@@ -58,7 +58,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L2_TappedBallBouncesWithSoundUntilAnotherIsChosen()
+        public void TappedBallBouncesWithSoundUntilAnotherIsChosen()
         {
             using (var game = new LinesGame())
             {
@@ -77,16 +77,16 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L3_BallWalksToReachableCellAndThreeNewBallsCome_UnreachableCellChangesNothing()
+        public void BallWalksToReachableCellAndThreeNewBallsCome_UnreachableCellChangesNothing()
         {
             using (var game = new LinesGame())
             {
                 game.SetBoard(new Dictionary<int, byte> { { 0, 1 } });
                 game.TapBall(0);
                 game.TapCell(8);
+                // four balls: the one that moved and three new ones, which may land on the cell it left
                 LinesGame.WaitFor(() => game.Balls == 4 && !game.Field<bool>("isBallMovingToSelectedCell"));
                 Assert.Equal(1, game.Cells[8]);
-                Assert.Equal(0, game.Cells[0]);
 
                 game.SetBoard(new Dictionary<int, byte> { { 0, 1 }, { 1, 2 }, { 9, 3 } });
                 game.TapBall(0);
@@ -99,7 +99,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L4_FiveInARowVanishAndScoreTen()
+        public void FiveInARowVanishAndScoreTen()
         {
             using (var game = new LinesGame())
             {
@@ -114,7 +114,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L5_FullBoardEndsGameAndNameLandsInBestResults()
+        public void FullBoardEndsGameAndNameLandsInBestResults()
         {
             string folder;
             using (var game = new LinesGame())
@@ -140,7 +140,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L6_HamburgerOpensAndClosesMenu_ClosingSavesSoundLevel()
+        public void HamburgerOpensAndClosesMenu_ClosingSavesSoundLevel()
         {
             using (var game = new LinesGame())
             {
@@ -156,7 +156,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L7_NewGameClearsBoardAndScore()
+        public void NewGameClearsBoardAndScore()
         {
             using (var game = new LinesGame())
             {
@@ -170,7 +170,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L8_RulesThenBackReturnsToRunningGame()
+        public void RulesThenBackReturnsToRunningGame()
         {
             using (var game = new LinesGame())
             {
@@ -186,7 +186,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L9_ScoresShowTableWithDates_TamperedFileIsReplaced()
+        public void ScoresShowTableWithDates_TamperedFileIsReplaced()
         {
             string folder = Path.Combine(Path.GetTempPath(), "lines-" + System.Guid.NewGuid());
             using (var game = new LinesGame(folder))
@@ -208,7 +208,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L10_SaveWritesSlotOneShiftsOlderSlotsAndChecksum()
+        public void SaveWritesSlotOneShiftsOlderSlotsAndChecksum()
         {
             using (var game = new LinesGame())
             {
@@ -246,7 +246,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L11_LoadRestoresChosenSlot_CancelLeavesGame_NoFileSaysSo()
+        public void LoadRestoresChosenSlot_CancelLeavesGame_NoFileSaysSo()
         {
             using (var game = new LinesGame())
             {
@@ -289,7 +289,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L12_SliderShowsLevelAndIconBand_ZeroMutes()
+        public void SliderShowsLevelAndIconBand_ZeroMutes()
         {
             using (var game = new LinesGame())
             {
@@ -315,7 +315,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void L13_FourthGameOverAsksForRating_OtherGameOversAndNewGamesAskForAds()
+        public void FourthGameOverAsksForRating_OtherGameOversAndNewGamesAskForAds()
         {
             string folder = Path.Combine(Path.GetTempPath(), "lines-" + System.Guid.NewGuid());
             Directory.CreateDirectory(folder);

@@ -33,7 +33,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T1_StartAsksServerAddressConnectsAndOpensLogin()
+        public void StartAsksServerAddressConnectsAndOpensLogin()
         {
             Program.client = null;
             Run(() =>
@@ -59,7 +59,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T2_RegisterMakesAccountAndOpensMenuInItsColour()
+        public void RegisterMakesAccountAndOpensMenuInItsColour()
         {
             Run(() =>
             {
@@ -80,7 +80,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T3_LogInWithRightPasswordOpensMenu()
+        public void LogInWithRightPasswordOpensMenu()
         {
             string name = Unique("old");
             AddUser(name, "secret");
@@ -128,7 +128,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T4_ClosingLoginRemembersNameAndPassword()
+        public void ClosingLoginRemembersNameAndPassword()
         {
             Run(() =>
             {
@@ -143,7 +143,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T5_AdminListsEditsCreatesAndDeletesAccounts()
+        public void AdminListsEditsCreatesAndDeletesAccounts()
         {
             Exec("delete from Tanks.Users;");
             Exec("insert into Tanks.Users values ('ann', 'a', '1', '120255255', '40', ''), ('ben', 'b', '2', '120255255', '40', '');");
@@ -189,7 +189,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T6_MenuButtonsTurnGreyUnderPointerAndSwitchAccountOpensLogin()
+        public void MenuButtonsTurnGreyUnderPointerAndSwitchAccountOpensLogin()
         {
             Run(() =>
             {
@@ -207,7 +207,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T7_SettingsSaveColourAndVolume_BackChangesNothing()
+        public void SettingsSaveColourAndVolume_BackChangesNothing()
         {
             Run(() =>
             {
@@ -238,7 +238,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T8_CreateLobbyStoresItGetsItsMapAndOpensLobby_TakenNameIsRefused()
+        public void CreateLobbyStoresItGetsItsMapAndOpensLobby_TakenNameIsRefused()
         {
             Run(() =>
             {
@@ -279,7 +279,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T9_JoinLobbyListsRefreshesAndJoins()
+        public void JoinLobbyListsRefreshesAndJoins()
         {
             Exec("delete from Tanks.Servers;");
             Exec("insert into Tanks.Servers values ('open', '', '', '1111', '8', '0', '50', '', '1');");
@@ -376,7 +376,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T10_LobbyShowsPlayersTogglesReadyAndLeaves()
+        public void LobbyShowsPlayersTogglesReadyAndLeaves()
         {
             Run(() =>
             {
@@ -420,7 +420,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T10_ControllerColourAndButtonMessagesAreHandled()
+        public void ControllerColourAndButtonMessagesAreHandled()
         {
             Run(() =>
             {
@@ -444,7 +444,7 @@ namespace Lines.Tests
         }
 
         [Fact]
-        public void T11_GoOpensTheMapAndLaunchFliesUntilGround_ClosingLeavesTheLobby()
+        public void GoOpensTheMapAndLaunchFliesUntilGround_ClosingLeavesTheLobby()
         {
             Run(() =>
             {
