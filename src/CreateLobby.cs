@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using uPLibrary.Networking.M2Mqtt;
+using uPLibrary.Networking.M2Mqtt.Messages;
 
 namespace Lines
 {
@@ -258,7 +259,7 @@ namespace Lines
         {
             string maps = "";
 
-            bool lobbynameexists = true;
+            bool lobbyNameFree = true;
             //check to see if lobby with that name already exists
             using (MySqlConnection con = new MySqlConnection(conStr))
             {
@@ -272,13 +273,13 @@ namespace Lines
                 {
                     if (dr.HasRows)
                     {
-                        lobbynameexists = false;
+                        lobbyNameFree = false;
                     }
                 }
                 con.Close();
             }
 
-            if (lobbynameexists == true)
+            if (lobbyNameFree == true)
             {
                 if (CheckBoxDesert.Checked == true)
                 {
@@ -329,7 +330,7 @@ namespace Lines
                     
                     MqttClient MyMqtt = new MqttClient(Program.serverIP);
                     MyMqtt.Connect(Guid.NewGuid().ToString());
-                    MyMqtt.Publish("Tanks/MapRequest", Encoding.UTF8.GetBytes(Login.LobbyName), 2, false);
+                    MyMqtt.Publish("Tanks/MapRequest", Encoding.UTF8.GetBytes(Login.LobbyName), MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE, false);
                     MyMqtt.Disconnect();
 
                     Lobby L = new Lobby();

@@ -137,7 +137,7 @@ namespace Lines
                     conn.Open();
 
                     int status = 0;
-                    int status2 = 0;
+                    int highestUserID = 0;
 
                     MySqlDataReader reader = cmd1.ExecuteReader();
 
@@ -157,7 +157,7 @@ namespace Lines
                     {
                         if (reader.HasRows)
                         {
-                            status2 = Math.Max(status2, int.Parse(reader["UserID"].ToString())); //Highest user ID
+                            highestUserID = Math.Max(highestUserID, int.Parse(reader["UserID"].ToString())); //Highest user ID
 
                         }
                     }
@@ -185,7 +185,7 @@ namespace Lines
                                 MySqlCommand cmdNew = new MySqlCommand("insert into Tanks.Users values (@username, @password, @userID, '120255255', '40'" + ", '');", conn);
                                 cmdNew.Parameters.AddWithValue("@username", txtUsername.Text);
                                 cmdNew.Parameters.AddWithValue("@password", txtPassword.Text);
-                                cmdNew.Parameters.AddWithValue("@userID", (status2 + 1).ToString());
+                                cmdNew.Parameters.AddWithValue("@userID", (highestUserID + 1).ToString());
 
                                 conn.Open();
 
@@ -229,7 +229,7 @@ namespace Lines
                             MySqlCommand cmdNew = new MySqlCommand("insert into Tanks.Users values (@username, @password, @userID, '120255255', '40'" + ", '');", conn); //Insert values into database table
                             cmdNew.Parameters.AddWithValue("@username", txtUsername.Text);
                             cmdNew.Parameters.AddWithValue("@password", txtPassword.Text);
-                            cmdNew.Parameters.AddWithValue("@userID", (status2 + 1).ToString());
+                            cmdNew.Parameters.AddWithValue("@userID", (highestUserID + 1).ToString());
 
                             conn.Open();
 

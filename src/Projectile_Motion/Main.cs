@@ -173,7 +173,7 @@ namespace Projectile_Motion
             // and index 20 is also read for the spawn point.
             MapHeights = MapCode.Split();
 
-            string temp = MapHeights[0];
+            string terrain = MapHeights[0];
             // Columns 0 and 199 and rows 0 and 99 are black borders with value 0, which the
             // collision test treats as solid.
             for (int i = 0; i < 100; i++)
@@ -199,22 +199,22 @@ namespace Projectile_Motion
                 {
                     // Terrain code "1" writes cell value 2 and "2" writes 1, so the cell values do
                     // not match the codes.
-                    if (temp == "1")
+                    if (terrain == "1")
                     {
                         map.SetPixel(i, j, Color.SandyBrown);
                         mapArray[i, j] = 2;
                     }
-                    if (temp == "2")
+                    if (terrain == "2")
                     {
                         map.SetPixel(i, j, Color.Green);
                         mapArray[i, j] = 1;
                     }
-                    if (temp == "3")
+                    if (terrain == "3")
                     {
                         map.SetPixel(i, j, Color.Snow);
                         mapArray[i, j] = 3;
                     }
-                    if (temp == "4")
+                    if (terrain == "4")
                     {
                         map.SetPixel(i, j, Color.DarkSeaGreen);
                         mapArray[i, j] = 4;
@@ -387,8 +387,8 @@ namespace Projectile_Motion
                     // Clearing LobbyName before Close makes the FormClosing handler skip the
                     // prompt when it runs again for this.Close().
                     Login.LobbyName = "";
-                    Lines.Menu LobbyList = new Lines.Menu();
-                    LobbyList.Show();
+                    Lines.Menu mainMenu = new Lines.Menu();
+                    mainMenu.Show();
                     this.Close();
                 }
                 // Cancelling the close keeps the player in the lobby with no database change.
