@@ -93,7 +93,7 @@ namespace Lines
 					var r = (byte)Math.Abs((buttomColor.R * 255) - (buttomColor.R * 255 - topColor.R * 255) * i / height);
 					var g = (byte)Math.Abs((buttomColor.G * 255) - (buttomColor.G * 255 - topColor.G * 255) * i / height);
 					var b = (byte)Math.Abs((buttomColor.B * 255) - (buttomColor.B * 255 - topColor.B * 255) * i / height);
-					SetPixel(i, j, (int)r, (int)g, (int)b);
+					SetPixel(i, j, r, g, b);
 				}
 			}
 			return Generate();

@@ -35,15 +35,15 @@ namespace Lines
 			bool left = false;
 			bool down = false;
 			bool up = false;
-			bool yet = true;
+			bool searching = true;
 			do
 			{
 				bool noAvailableCells = true;
 				int bufNumberOfCells = currentNumberOfCellsInPack;
-				bool buff;
+				bool branchGrew;
 				for (int i = 0; i < bufNumberOfCells; i++)
 				{
-					buff = false;
+					branchGrew = false;
 					//движение вправо
 					if ((packOfCells[i] % 9 != 8) && (!workArr[packOfCells[i] + 1]) && (!membershipTableArray[i][packOfCells[i] + 1]))
 					{
@@ -72,7 +72,7 @@ namespace Lines
 					{
 						membershipTableArray[currentNumberOfCellsInPack] = new bool[81];
 						currentNumberOfCellsInPack++;
-						buff = true;
+						branchGrew = true;
 						for (int o = 0; o < 81; o++)
 						{
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
@@ -82,7 +82,7 @@ namespace Lines
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] + 1);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
-							yet = false;
+							searching = false;
 							numberOfCellInAnswerPack = currentNumberOfCellsInPack - 1;
 						}
 					}
@@ -108,7 +108,7 @@ namespace Lines
 					{
 						membershipTableArray[currentNumberOfCellsInPack] = new bool[81];
 						currentNumberOfCellsInPack++;
-						buff = true;
+						branchGrew = true;
 						for (int o = 0; o < 81; o++)
 						{
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
@@ -118,7 +118,7 @@ namespace Lines
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] - 1);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
-							yet = false;
+							searching = false;
 							numberOfCellInAnswerPack = currentNumberOfCellsInPack - 1;
 						}
 					}
@@ -144,7 +144,7 @@ namespace Lines
 					{
 						membershipTableArray[currentNumberOfCellsInPack] = new bool[81];
 						currentNumberOfCellsInPack++;
-						buff = true;
+						branchGrew = true;
 						for (int o = 0; o < 81; o++)
 						{
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
@@ -154,7 +154,7 @@ namespace Lines
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] - 9);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
-							yet = false;
+							searching = false;
 							numberOfCellInAnswerPack = currentNumberOfCellsInPack - 1;
 						}
 					}
@@ -180,7 +180,7 @@ namespace Lines
 					{
 						membershipTableArray[currentNumberOfCellsInPack] = new bool[81];
 						currentNumberOfCellsInPack++;
-						buff = true;
+						branchGrew = true;
 						for (int o = 0; o < 81; o++)
 						{
 							membershipTableArray[currentNumberOfCellsInPack - 1][o] = membershipTableArray[i][o];
@@ -190,7 +190,7 @@ namespace Lines
 						packOfCells[currentNumberOfCellsInPack - 1] = (byte)(packOfCells[i] + 9);
 						if (packOfCells[currentNumberOfCellsInPack - 1] == destination)
 						{
-							yet = false;
+							searching = false;
 							numberOfCellInAnswerPack = currentNumberOfCellsInPack - 1;
 						}
 					}
@@ -198,7 +198,7 @@ namespace Lines
 					// The newest branch is moved into the parent's slot, replacing the parent.
 					// When the parent has no successful direction at all, it stays as it is and is
 					// expanded again on the next pass.
-					if (buff)
+					if (branchGrew)
 					{
 						noAvailableCells = false;
 						for (int o = 0; o < 81; o++)
@@ -207,8 +207,8 @@ namespace Lines
 						}
 						packOfCells[i] = packOfCells[currentNumberOfCellsInPack - 1];
 						currentNumberOfCellsInPack -= 1;
-						buff = false;
-						if (!yet)
+						branchGrew = false;
+						if (!searching)
 						{
 							// If the answer branch was the one just moved, its index is now i, so
 							// it is re-pointed there before leaving the loop.
@@ -225,7 +225,7 @@ namespace Lines
 				// 0 is cleared so that an all-false result is returned.
 				if (noAvailableCells || (currentNumberOfCellsInPack >= 100000))
 				{
-					yet = false;
+					searching = false;
 					numberOfCellInAnswerPack = 0;
 					for (byte i = 0; i < 81; i++)
 					{
@@ -233,7 +233,7 @@ namespace Lines
 					}
 				}
 			}
-			while (yet);
+			while (searching);
 			// The start cell is not counted as part of the returned path.
 			membershipTableArray[numberOfCellInAnswerPack][selectedBall] = false;
 			return membershipTableArray[numberOfCellInAnswerPack];

@@ -61,12 +61,12 @@ namespace Lines
         {
             string textToFile = "";
             string securityText = "";
-            bool isFileGood = Device.OnPlatform(false, false, true);
+            bool isWindows = Device.OnPlatform(false, false, true);
 
             bool resultTableFileExistis = await fileAccess.ExistsAsync(bestResultsFile);
             // Only on Windows, and only when the table file is missing, BestResultTable.txt is
             // read and copied with a freshly computed security file.
-            if (isFileGood & !resultTableFileExistis)
+            if (isWindows & !resultTableFileExistis)
             {
                 string textFromFile = await fileAccess.ReadTextAsync("BestResultTable.txt");
                 textToFile = textFromFile;
@@ -195,8 +195,7 @@ namespace Lines
                 await fileAccess.WriteTextAsync(securityFile, securityText);
             }
 
-            string bestResult = await Task.FromResult<string>(textToFile);
-            return bestResult;
+            return textToFile;
         }
 
         /// <summary>
@@ -216,9 +215,7 @@ namespace Lines
 
             bestScoreLabel.Text = scoreTemp.ToString();
 
-            bool b = await Task.FromResult<bool>(bestScoreLabel.Text.Length > 0);
-
-            return b;
+            return bestScoreLabel.Text.Length > 0;
         }
 
         /// <summary>
@@ -253,9 +250,7 @@ namespace Lines
             wavPlayer = new WavPlayer(soundLevelValue, 200);
             soundSlider.Value = soundLevelValue;
 
-            var t = await Task.FromResult<bool>(soundLevelValue > 0);
-
-            return t;
+            return soundLevelValue > 0;
         }
     }
 }

@@ -132,14 +132,14 @@ namespace Lines
                 textFromFile = await fileAccess.ReadTextAsync(savedGamesFile);
 
                 string[] contentArray = textFromFile.Split("|".ToCharArray());
-                int score451 = 0;
+                int scoreSum = 0;
 
                 for (int i = 0; i < 5; i++)
                 {
                     int temp;
 
                     int.TryParse(contentArray[91 + i * numOfPlacesInSGF], out temp);
-                    score451 += temp;
+                    scoreSum += temp;
                 }
 
                 int securityScore;
@@ -147,7 +147,7 @@ namespace Lines
 
                 bool isCorrectData = false;
 
-                if (securityScore == score451 + 1851)
+                if (securityScore == scoreSum + 1851)
                 {
                     isCorrectData = true;
                 }
@@ -299,7 +299,7 @@ namespace Lines
                 Task.Delay(1);
 
                 string[] dataArray = textFromFile.Split("|".ToCharArray());
-                int score451 = 0;
+                int scoreSum = 0;
 
                 // Search for 5 game place and replace and get from it scores
                 for (int i = 4; i > 0; i--)
@@ -313,7 +313,7 @@ namespace Lines
                             int oldScore = 0;
 
                             int.TryParse(dataArray[i * numOfPlacesInSGF + j], out oldScore);
-                            score451 += oldScore;
+                            scoreSum += oldScore;
                         }
                     }
                 }
@@ -349,8 +349,8 @@ namespace Lines
                 }
                 // The checksum is the sum of all five slot scores plus 1851, as FillSavedGamesTable
                 // checks.
-                score451 += score;
-                textFromFile += (score451 + 1851).ToString();
+                scoreSum += score;
+                textFromFile += (scoreSum + 1851).ToString();
                 await fileAccess.WriteTextAsync(savedGamesFile, textFromFile);
             }
             catch
@@ -427,7 +427,7 @@ namespace Lines
             nextColorArray[2] = Convert.ToByte(rnd.Next(1, 8));
             GetNewBalls();
             // Not awaited; it only refreshes the best-score label.
-            var tempResult = GetBestResult();
+            GetBestResult();
         }
 
         private void OnBackInGameButtonClicked(object sender, EventArgs args)

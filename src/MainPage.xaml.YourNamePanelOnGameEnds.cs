@@ -49,25 +49,25 @@ namespace Lines
             }
 
             string numOfGameFile = "NOG2";
-            string num = "1";
+            string numOfGameText = "1";
             bool numOfGameFileExists = await fileAccess.ExistsAsync(numOfGameFile);
 
             if (numOfGameFileExists)
             {
-                num = await fileAccess.ReadTextAsync(numOfGameFile);
+                numOfGameText = await fileAccess.ReadTextAsync(numOfGameFile);
             }
             bool isShowingRateMessageNeeded = false;
-            int i01 = 0;
+            int numOfGame = 0;
             // The rate prompt appears when the stored count is 4 or 8. An unparsable count is
             // written back as 0 and counting restarts.
-            if (int.TryParse(num, out i01))
+            if (int.TryParse(numOfGameText, out numOfGame))
             {
-                if (i01 == 4 | i01 == 8) {
+                if (numOfGame == 4 | numOfGame == 8) {
                     isShowingRateMessageNeeded = true;
                 }
-                i01++;
+                numOfGame++;
             }
-            await fileAccess.WriteTextAsync(numOfGameFile, i01.ToString());
+            await fileAccess.WriteTextAsync(numOfGameFile, numOfGame.ToString());
 
             await Task.Delay(1100);
 
@@ -98,28 +98,25 @@ namespace Lines
             whatIsYourNameGrid.IsVisible = true;
             finalScoreLabel.Text = score.ToString();
 
-            string s1 = AppResources.FinalText31;
-            string s2 = AppResources.FinalText32;
-            string s3 = AppResources.FinalText33;
-
-            // Picks one of three label texts by the score's last digits: 11..14 (mod 100) use s3,
-            // a last digit of 1 uses s1, 2..4 use s2, and the rest use s3. For example, 21 gives
-            // s1, 23 gives s2 and 112 gives s3.
+            // Picks one of three label texts by the score's last digits: 11..19 (mod 100) use
+            // FinalText33, a last digit of 1 uses FinalText31, 2..4 use FinalText32, and the rest
+            // use FinalText33. For example, 21 gives FinalText31, 23 gives FinalText32 and 112
+            // gives FinalText33.
             if (score % 100 > 10 && score % 100 < 20)
             {
-                finalText3Label.Text = s3;
+                finalText3Label.Text = AppResources.FinalText33;
             }
             else if (score % 10 == 1)
             {
-                finalText3Label.Text = s1;
+                finalText3Label.Text = AppResources.FinalText31;
             }
             else if (score % 10 > 1 && score % 10 < 5)
             {
-                finalText3Label.Text = s2;
+                finalText3Label.Text = AppResources.FinalText32;
             }
             else
             {
-                finalText3Label.Text = s3;
+                finalText3Label.Text = AppResources.FinalText33;
             }
 
             // Not awaited, so the rate dialog or ad can appear while the name panel is being
